@@ -6,6 +6,9 @@ using System.Text.RegularExpressions;
 namespace AssConvertText {
     class Program {
         static void Main(string[] args) {
+            // 注册GB2312编码
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
             // 生成ass文件的目录
             string Path = Directory.GetCurrentDirectory();
             
@@ -15,7 +18,7 @@ namespace AssConvertText {
             // 对所有ass文件转换
             foreach (FileInfo assFile in assFiles) {
                 // 读取ass
-                StreamReader sr = new StreamReader(assFile.DirectoryName + "\\" + assFile.ToString());  
+                StreamReader sr = new StreamReader(assFile.FullName);  
 
                 // 去除前面信息部分
                 Regex r = new Regex(@"\[[\s\S]*?Dia");
@@ -28,11 +31,11 @@ namespace AssConvertText {
                 replacedStr = r.Replace(replacedStr, "");
                 
                 // 去除后面信息部分
-                r = new Regex(@"\\N|{.*\}");
+                r = new Regex(@"\\N|{.*?\}");
                 replacedStr = r.Replace(replacedStr, "\n\r");
             
                 // 写入txt文件
-                StreamWriter sw = new StreamWriter(assFile.DirectoryName + "\\" + assFile.Name.Substring(0, assFile.Name.Length - 4) + ".txt");
+                StreamWriter sw = new StreamWriter(assFile.DirectoryName + "/" + assFile.Name.Substring(0, assFile.Name.Length - 4) + ".txt");
                 sw.WriteLine(replacedStr);
                 sw.Flush();
                 sw.Close();
@@ -44,7 +47,7 @@ namespace AssConvertText {
             // 对所有srt文件转换
             foreach (FileInfo srtFile in srtFiles) {
                 // 读取srt
-                StreamReader sr = new StreamReader(srtFile.DirectoryName + "\\" + srtFile.ToString(), Encoding.GetEncoding("gb2312"));  
+                StreamReader sr = new StreamReader(srtFile.FullName, Encoding.GetEncoding("gb2312"));  
 
                 // 去除时间轴id和信息
                 Regex r = new Regex(@"\n.*\d");
@@ -55,7 +58,7 @@ namespace AssConvertText {
                 replacedStr = r.Replace(replacedStr, "");
     
                 // 写入txt文件
-                StreamWriter sw = new StreamWriter(srtFile.DirectoryName + "\\" + srtFile.Name.Substring(0, srtFile.Name.Length - 4) + ".txt");
+                StreamWriter sw = new StreamWriter(srtFile.DirectoryName + "/" + srtFile.Name.Substring(0, srtFile.Name.Length - 4) + ".txt");
                 sw.WriteLine(replacedStr);
                 sw.Flush();
                 sw.Close();
