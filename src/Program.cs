@@ -50,7 +50,7 @@ namespace AssConvertText {
                 StreamReader sr = new StreamReader(srtFile.FullName, Encoding.GetEncoding("gb2312"));  
 
                 // 去除时间轴id和信息
-                Regex r = new Regex(@"\n.*\d");
+                Regex r = new Regex(@"\n[\d:, >-]*\d(?=\r?\n)");
                 string replacedStr = r.Replace(sr.ReadToEnd(), "");
 
                 // 去除空白行

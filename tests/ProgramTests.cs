@@ -28,8 +28,8 @@ namespace AssConvertText.Tests {
         [Fact]
         public void SrtFromGb2312KeepsOnlyText() {
             string srt = "1\r\n00:00:01,000 --> 00:00:02,000\r\n你好世界\r\n\r\n"
-                + "2\r\n00:00:03,000 --> 00:00:04,000\r\nSecond 第二\r\n";
-            Assert.Equal("1\r\r\n你好世界\r\r\r\nSecond 第二\r\n\n", Run("b.srt", CodePagesEncodingProvider.Instance.GetEncoding("gb2312").GetBytes(srt)));
+                + "2\r\n00:00:03,000 --> 00:00:04,000\r\n2 cats in room 101\r\n";
+            Assert.Equal("1\r\r\n你好世界\r\r\r\n2 cats in room 101\r\n\n", Run("b.srt", CodePagesEncodingProvider.Instance.GetEncoding("gb2312").GetBytes(srt)));
         }
     }
 }
